@@ -66,7 +66,7 @@ namespace DungeonGenerator
                 int indexColumn = dungeon.GetColumnFromPosition(tilesNumberWithoutBorderList[index]);
                 // A later level starts on the stair the player arrived by, so going down starts on
                 // a down stair. The exit placed at the end uses the opposite type.
-                map[indexRow, indexColumn].TileType = (isGoingDown) ? Tile.TILE_TYPE.STAIR_DOWN : Tile.TILE_TYPE.STAIR_UP;
+                map[indexRow, indexColumn].TileType = (isGoingDown) ? Tile.TILE_TYPE.STAIRSDOWN : Tile.TILE_TYPE.STAIRSUP;
 
                 dungeon.StartingPoint.First = indexRow;
                 dungeon.StartingPoint.Second = indexColumn;
@@ -140,7 +140,7 @@ namespace DungeonGenerator
             }
 
             // Mise de place de l'escalier (ending point)
-            map[lastTileAdded.First, lastTileAdded.Second].TileType = (isGoingDown) ? Tile.TILE_TYPE.STAIR_UP : Tile.TILE_TYPE.STAIR_DOWN;
+            map[lastTileAdded.First, lastTileAdded.Second].TileType = (isGoingDown) ? Tile.TILE_TYPE.STAIRSUP : Tile.TILE_TYPE.STAIRSDOWN;
             dungeon.EndingPoint = new Pair<int, int>(lastTileAdded.First, lastTileAdded.Second);
 
             // Adding treasure and creatures
@@ -181,7 +181,7 @@ namespace DungeonGenerator
                         // The centre cell is overwritten here with the same type Generate already
                         // chose, so the two agree only while both use the same isFirstLevel and
                         // isGoingDown rule.
-                        map[i, j].TileType = (isFirstLevel) ? Tile.TILE_TYPE.START : (isGoingDown) ? Tile.TILE_TYPE.STAIR_DOWN : Tile.TILE_TYPE.STAIR_UP;
+                        map[i, j].TileType = (isFirstLevel) ? Tile.TILE_TYPE.START : (isGoingDown) ? Tile.TILE_TYPE.STAIRSDOWN : Tile.TILE_TYPE.STAIRSUP;
                         room.Tiles.Add(map[i, j]);
                     }
                     else if (i != x - 2 && i != x + 2 && j != y - 2 && j != y + 2)
@@ -278,7 +278,7 @@ namespace DungeonGenerator
                         // Existing WALL cells count as free, so a new room may share a wall with a
                         // neighbour. Any floor, door, border or other content blocks the
                         // footprint.
-                        if (wasBuilt && map[x - i, y].TileType != Tile.TILE_TYPE.EMPTY && map[x - i, y].TileType != Tile.TILE_TYPE.WALL)
+                        if (wasBuilt && map[x - i, y].TileType != Tile.TILE_TYPE.NOTHING && map[x - i, y].TileType != Tile.TILE_TYPE.WALL)
                         {
                             wasBuilt = false;
                         }
@@ -297,7 +297,7 @@ namespace DungeonGenerator
                             {
                                 wasBuilt = false;
                             }
-                            if (wasBuilt && map[x - i, y + j].TileType != Tile.TILE_TYPE.EMPTY && map[x - i, y + j].TileType != Tile.TILE_TYPE.WALL)
+                            if (wasBuilt && map[x - i, y + j].TileType != Tile.TILE_TYPE.NOTHING && map[x - i, y + j].TileType != Tile.TILE_TYPE.WALL)
                             {
                                 wasBuilt = false;
                             }
@@ -395,7 +395,7 @@ namespace DungeonGenerator
                         {
                             wasBuilt = false;
                         }
-                        if (wasBuilt && map[x, y + i].TileType != Tile.TILE_TYPE.EMPTY && map[x, y + i].TileType != Tile.TILE_TYPE.WALL)
+                        if (wasBuilt && map[x, y + i].TileType != Tile.TILE_TYPE.NOTHING && map[x, y + i].TileType != Tile.TILE_TYPE.WALL)
                         {
                             wasBuilt = false;
                         }
@@ -412,7 +412,7 @@ namespace DungeonGenerator
                             {
                                 wasBuilt = false;
                             }
-                            if (wasBuilt && map[x + j, y + i].TileType != Tile.TILE_TYPE.EMPTY && map[x + j, y + i].TileType != Tile.TILE_TYPE.WALL)
+                            if (wasBuilt && map[x + j, y + i].TileType != Tile.TILE_TYPE.NOTHING && map[x + j, y + i].TileType != Tile.TILE_TYPE.WALL)
                             {
                                 wasBuilt = false;
                             }
@@ -506,7 +506,7 @@ namespace DungeonGenerator
                         {
                             wasBuilt = false;
                         }
-                        if (wasBuilt && map[x + i, y].TileType != Tile.TILE_TYPE.EMPTY && map[x + i, y].TileType != Tile.TILE_TYPE.WALL)
+                        if (wasBuilt && map[x + i, y].TileType != Tile.TILE_TYPE.NOTHING && map[x + i, y].TileType != Tile.TILE_TYPE.WALL)
                         {
                             wasBuilt = false;
                         }
@@ -522,7 +522,7 @@ namespace DungeonGenerator
                             {
                                 wasBuilt = false;
                             }
-                            if (wasBuilt && map[x + i, y + j].TileType != Tile.TILE_TYPE.EMPTY && map[x + i, y + j].TileType != Tile.TILE_TYPE.WALL)
+                            if (wasBuilt && map[x + i, y + j].TileType != Tile.TILE_TYPE.NOTHING && map[x + i, y + j].TileType != Tile.TILE_TYPE.WALL)
                             {
                                 wasBuilt = false;
                             }
@@ -613,7 +613,7 @@ namespace DungeonGenerator
                         {
                             wasBuilt = false;
                         }
-                        if (wasBuilt && map[x, y - i].TileType != Tile.TILE_TYPE.EMPTY && map[x, y - i].TileType != Tile.TILE_TYPE.WALL)
+                        if (wasBuilt && map[x, y - i].TileType != Tile.TILE_TYPE.NOTHING && map[x, y - i].TileType != Tile.TILE_TYPE.WALL)
                         {
                             wasBuilt = false;
                         }
@@ -630,7 +630,7 @@ namespace DungeonGenerator
                             {
                                 wasBuilt = false;
                             }
-                            if (wasBuilt && map[x + j, y - i].TileType != Tile.TILE_TYPE.EMPTY && map[x + j, y - i].TileType != Tile.TILE_TYPE.WALL)
+                            if (wasBuilt && map[x + j, y - i].TileType != Tile.TILE_TYPE.NOTHING && map[x + j, y - i].TileType != Tile.TILE_TYPE.WALL)
                             {
                                 wasBuilt = false;
                             }
@@ -719,7 +719,7 @@ namespace DungeonGenerator
 
         /// <summary>
         /// Tries to lay a straight corridor of nbTiles from the doorway at currentPoint. Cell 0
-        /// becomes a DOOR, cells 1..nbTiles-1 become floor, and cell nbTiles becomes a HALLWAY
+        /// becomes a DOOR, cells 1..nbTiles-1 become floor, and cell nbTiles becomes a WALL
         /// tile. Every cell is flanked by walls on both sides, so the footprint is 3 wide and
         /// nbTiles + 1 long. Lengths outside 2..5 become 2.
         /// </summary>
@@ -758,9 +758,9 @@ namespace DungeonGenerator
                         // && binds tighter than ||, so each occupancy test reads "neither EMPTY
                         // nor WALL". The bounds tests come first, so the map reads after them stay
                         // in range. Walls count as free here, as in BuildRoom.
-                        if (x - i < 0 || y + 1 > dungeon.Width - 1 || y - 1 < 0 || map[x - i, y].TileType != Tile.TILE_TYPE.EMPTY &&
-                            map[x - i, y].TileType != Tile.TILE_TYPE.WALL || map[x - i, y - 1].TileType != Tile.TILE_TYPE.EMPTY &&
-                            map[x - i, y - 1].TileType != Tile.TILE_TYPE.WALL || map[x - i, y + 1].TileType != Tile.TILE_TYPE.EMPTY &&
+                        if (x - i < 0 || y + 1 > dungeon.Width - 1 || y - 1 < 0 || map[x - i, y].TileType != Tile.TILE_TYPE.NOTHING &&
+                            map[x - i, y].TileType != Tile.TILE_TYPE.WALL || map[x - i, y - 1].TileType != Tile.TILE_TYPE.NOTHING &&
+                            map[x - i, y - 1].TileType != Tile.TILE_TYPE.WALL || map[x - i, y + 1].TileType != Tile.TILE_TYPE.NOTHING &&
                             map[x - i, y + 1].TileType != Tile.TILE_TYPE.WALL)
                         {
                             break;
@@ -779,10 +779,10 @@ namespace DungeonGenerator
 
                         for (int i = 0; i <= nbTiles; i++)
                         {
-                            map[x - i, y].TileType = (i == nbTiles) ? Tile.TILE_TYPE.HALLWAY : (i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE;
+                            map[x - i, y].TileType = (i == nbTiles) ? Tile.TILE_TYPE.WALL : (i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE;
                             map[x - i, y].TileOrientation = Tile.TILE_ORIENTATION.NORTH;
                             // Both LastTile and lastTileAdded take the last floor cell before the
-                            // HALLWAY end. With nbTiles = 2 that is index 1, the only floor cell.
+                            // far end. With nbTiles = 2 that is index 1, the only floor cell.
                             if (i == nbTiles - 1)
                             {
                                 hallway.LastTile = map[x - i, y];
@@ -827,9 +827,9 @@ namespace DungeonGenerator
                         // neighbour reads rely on the row not being on the map edge, which BORDER
                         // cells already block through the occupancy test.
                         if (y + 1 > dungeon.Width - 1 || x - 1 > dungeon.Height - 1 || x + 1 < 0 ||
-                            map[x, y + i].TileType != Tile.TILE_TYPE.EMPTY && map[x, y + i].TileType != Tile.TILE_TYPE.WALL ||
-                            map[x - 1, y + i].TileType != Tile.TILE_TYPE.EMPTY && map[x - 1, y + i].TileType != Tile.TILE_TYPE.WALL ||
-                            map[x + 1, y + i].TileType != Tile.TILE_TYPE.EMPTY && map[x + 1, y + i].TileType != Tile.TILE_TYPE.WALL)
+                            map[x, y + i].TileType != Tile.TILE_TYPE.NOTHING && map[x, y + i].TileType != Tile.TILE_TYPE.WALL ||
+                            map[x - 1, y + i].TileType != Tile.TILE_TYPE.NOTHING && map[x - 1, y + i].TileType != Tile.TILE_TYPE.WALL ||
+                            map[x + 1, y + i].TileType != Tile.TILE_TYPE.NOTHING && map[x + 1, y + i].TileType != Tile.TILE_TYPE.WALL)
                         {
                             break;
                         }
@@ -847,7 +847,7 @@ namespace DungeonGenerator
 
                         for (int i = 0; i <= nbTiles; i++)
                         {
-                            map[x, y + i].TileType = (i == nbTiles) ? Tile.TILE_TYPE.HALLWAY : ((i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE);
+                            map[x, y + i].TileType = (i == nbTiles) ? Tile.TILE_TYPE.WALL : ((i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE);
                             map[x, y + i].TileOrientation = Tile.TILE_ORIENTATION.EAST;
                             if (i == nbTiles - 1)
                             {
@@ -887,9 +887,9 @@ namespace DungeonGenerator
                     for (int i = 0; i <= nbTiles; i++)
                     {
                         if (x + i > dungeon.Height - 1 || y + 1 > dungeon.Width - 1 || y - 1 < 0 ||
-                            map[x + i, y].TileType != Tile.TILE_TYPE.EMPTY && map[x + i, y].TileType != Tile.TILE_TYPE.WALL ||
-                            map[x + i, y - 1].TileType != Tile.TILE_TYPE.EMPTY && map[x + i, y - 1].TileType != Tile.TILE_TYPE.WALL ||
-                            map[x + i, y + 1].TileType != Tile.TILE_TYPE.EMPTY && map[x + i, y + 1].TileType != Tile.TILE_TYPE.WALL)
+                            map[x + i, y].TileType != Tile.TILE_TYPE.NOTHING && map[x + i, y].TileType != Tile.TILE_TYPE.WALL ||
+                            map[x + i, y - 1].TileType != Tile.TILE_TYPE.NOTHING && map[x + i, y - 1].TileType != Tile.TILE_TYPE.WALL ||
+                            map[x + i, y + 1].TileType != Tile.TILE_TYPE.NOTHING && map[x + i, y + 1].TileType != Tile.TILE_TYPE.WALL)
                         {
                             break;
                         }
@@ -907,7 +907,7 @@ namespace DungeonGenerator
 
                         for (int i = 0; i <= nbTiles; i++)
                         {
-                            map[x + i, y].TileType = (i == nbTiles) ? Tile.TILE_TYPE.HALLWAY : ((i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE);
+                            map[x + i, y].TileType = (i == nbTiles) ? Tile.TILE_TYPE.WALL : ((i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE);
                             map[x + i, y].TileOrientation = Tile.TILE_ORIENTATION.SOUTH;
                             if (i == nbTiles - 1)
                             {
@@ -947,9 +947,9 @@ namespace DungeonGenerator
                     for (int i = 0; i <= nbTiles; i++)
                     {
                         if (y - 1 < 0 || x - 1 > dungeon.Height - 1 || x + 1 < 0 ||
-                            map[x, y - i].TileType != Tile.TILE_TYPE.EMPTY && map[x, y - i].TileType != Tile.TILE_TYPE.WALL ||
-                            map[x - 1, y - i].TileType != Tile.TILE_TYPE.EMPTY && map[x - 1, y - i].TileType != Tile.TILE_TYPE.WALL ||
-                            map[x + 1, y - i].TileType != Tile.TILE_TYPE.EMPTY && map[x + 1, y - i].TileType != Tile.TILE_TYPE.WALL)
+                            map[x, y - i].TileType != Tile.TILE_TYPE.NOTHING && map[x, y - i].TileType != Tile.TILE_TYPE.WALL ||
+                            map[x - 1, y - i].TileType != Tile.TILE_TYPE.NOTHING && map[x - 1, y - i].TileType != Tile.TILE_TYPE.WALL ||
+                            map[x + 1, y - i].TileType != Tile.TILE_TYPE.NOTHING && map[x + 1, y - i].TileType != Tile.TILE_TYPE.WALL)
                         {
                             break;
                         }
@@ -967,7 +967,7 @@ namespace DungeonGenerator
 
                         for (int i = 0; i <= nbTiles; i++)
                         {
-                            map[x, y - i].TileType = (i == nbTiles) ? Tile.TILE_TYPE.HALLWAY : ((i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE);
+                            map[x, y - i].TileType = (i == nbTiles) ? Tile.TILE_TYPE.WALL : ((i == 0) ? Tile.TILE_TYPE.DOOR : Tile.TILE_TYPE.TILE);
                             map[x, y - i].TileOrientation = Tile.TILE_ORIENTATION.WEST;
                             if (i == nbTiles - 1)
                             {

@@ -43,8 +43,8 @@ namespace Dungeons
             // map de taille 5x5
             DungeonManager.Initialize(Texture, SmallTextFont, 5, 5);
             // joueur de 18 de largeur et de hauteur
-            Player.Initialize(new Vector2(DungeonManager.StartingPoint.First * 23 + DungeonManager.sideBorderWidth, DungeonManager.StartingPoint.Second * 23 + DungeonManager.topBorderHeight), 18, 18, Texture, new Rectangle(12, 71, 9, 9), 100.0f);
-            SoundManager.PlayChrisMusic();
+            Player.Initialize(new Vector2(DungeonManager.StartingPoint.First * 23 + DungeonManager.sideBorderWidth, DungeonManager.StartingPoint.Second * 23 + DungeonManager.topBorderHeight), 18, 18, Texture, new Rectangle(12, 71, 9, 9), 100.0f, 2, 2);
+            SoundManager.PlayJalranoMusic();
         }
 
         public static void Update(GameTime gameTime)
@@ -205,7 +205,7 @@ namespace Dungeons
                 var xMax = DungeonManager.GetCurrentMap.Dungeon.Width * 23 * 2;
                 var yMax = DungeonManager.GetCurrentMap.Dungeon.Height * 23 * 2;
                 spriteBatch.Draw(Texture, new Rectangle(0, 0, xMax, yMax), new Rectangle(111, 11, 1, 1), Color.White);
-                if (Game1.Option.IsChristianPelbelix) spriteBatch.Draw(NicCageWickerman, new Rectangle(40, 200, NicCageWickerman.Width, NicCageWickerman.Height), Color.White);
+                if (Game1.Option.IsSolvaVia) spriteBatch.Draw(NicCageWickerman, new Rectangle(40, 200, NicCageWickerman.Width, NicCageWickerman.Height), Color.White);
                 
                 var txt = "Vous etes mort! :(";
                 spriteBatch.DrawString(GeneralFont, txt,
@@ -240,7 +240,7 @@ namespace Dungeons
                         // Only the four tiles orthogonally next to the player's own cell push the
                         // player out. A blocking tile that is touched diagonally is not corrected
                         // here.
-                        if (map[i, j].Type.Inlist(Tile.TILE_TYPE.WALL, Tile.TILE_TYPE.NORMAL, Tile.TILE_TYPE.BORDER)) {
+                        if (map[i, j].Type.Inlist(Tile.TILE_TYPE.WALL, Tile.TILE_TYPE.NOTHING, Tile.TILE_TYPE.BORDER)) {
                             var currentCoord = GetPlayerMapCoord();
                             
                             // on deplace la position du joueur pour pas qu'il soit dans le mur
@@ -264,12 +264,12 @@ namespace Dungeons
                         
                         // The player switches a challenge tile from off to on just by touching it.
                         // Challenge tiles block enemies but not the player.
-                        if (map[i, j].Type == Tile.TILE_TYPE.CHALLENGEOFF) {
-                            map[i, j].ChangeType(Tile.TILE_TYPE.CHALLENGEON);
+                        if (map[i, j].Type == Tile.TILE_TYPE.DOOR) {
+                            map[i, j].ChangeType(Tile.TILE_TYPE.OPENEDDOOR);
                         }
                         
                         // check si le joueur veut descendre en appuyant sur n'importe quel touche (les escaliers sont comme des piance de pression)
-                        if (map[i, j].Type == Tile.TILE_TYPE.ENDINGSTAIRS && isCanUseStairs) {
+                        if (map[i, j].Type == Tile.TILE_TYPE.STAIRSUP && isCanUseStairs) {
                             // Going down puts the player at the new floor's StartingPoint (see
                             // CreateNewFloor). isCanUseStairs is cleared so the arrival tile does
                             // not trigger again.
@@ -277,7 +277,7 @@ namespace Dungeons
                             isCanUseStairs = false;
                         }
                         // check si le joueur veut monter en appuyant sur n'importe quel touche (les escaliers sont comme des piance de pression)
-                        if (map[i, j].Type == Tile.TILE_TYPE.STARTINGSTAIRS && isCanUseStairs) {
+                        if (map[i, j].Type == Tile.TILE_TYPE.STAIRSDOWN && isCanUseStairs) {
                             // Going up puts the player at the EndingPoint of the floor above,
                             // beside the stairs that lead back down.
                             CreateNewFloor(false, true, false);
@@ -286,8 +286,8 @@ namespace Dungeons
                         
                         // The type changes to OPENCHEST right away, so each chest scores its 1000
                         // points once even though the player overlaps it for many frames.
-                        if (map[i, j].Type == Tile.TILE_TYPE.CHEST) {
-                            map[i, j].ChangeType(Tile.TILE_TYPE.OPENCHEST);
+                        if (map[i, j].Type == Tile.TILE_TYPE.TREASURE) {
+                            map[i, j].ChangeType(Tile.TILE_TYPE.OPENEDTREASURE);
                             score += 1000;
                             SoundManager.PlayOpenChest();
                         }
@@ -308,7 +308,7 @@ namespace Dungeons
                 for (var i = 0; i < map.GetLength(0); ++i)
                     for (var j = 0; j < map.GetLength(1); ++j) {
                         // si la cellule de la map est cassable
-                        if (map[i, j].CollisionBox.Intersects(enemy.CollisionRectangle) && map[i, j].Type.Inlist(Tile.TILE_TYPE.WALL, Tile.TILE_TYPE.NORMAL, Tile.TILE_TYPE.BORDER, Tile.TILE_TYPE.CHALLENGEOFF, Tile.TILE_TYPE.CHALLENGEON)) {
+                        if (map[i, j].CollisionBox.Intersects(enemy.CollisionRectangle) && map[i, j].Type.Inlist(Tile.TILE_TYPE.WALL, Tile.TILE_TYPE.NOTHING, Tile.TILE_TYPE.BORDER, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR)) {
                             var currentCoord = enemy.GetCurrentMapCoord();
                             
                             var totalCheck = false;

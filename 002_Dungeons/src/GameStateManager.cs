@@ -1,4 +1,3 @@
-using DungeonGenerator.Framework;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -87,7 +86,7 @@ namespace Dungeons {
                 if(oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Pause;
-                    SoundManager.PauseChrisMusic();
+                    SoundManager.PauseJalranoMusic();
                 }
                 else {
                     GameManager.Update(gameTime);
@@ -97,14 +96,14 @@ namespace Dungeons {
                 if (oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.InGame;
-                    SoundManager.ResumeChrisMusic();
+                    SoundManager.ResumeJalranoMusic();
                 }
                 // Escape and Back are checked in order in the same frame. If both are pressed,
                 // GameState ends as Menu and the music is stopped after it was resumed.
                 if(oldKeyBoad.IsKeyUp(Keys.Back) && newState.IsKeyDown(Keys.Back)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Menu;
-                    SoundManager.StopChrisMusic();
+                    SoundManager.StopJalranoMusic();
                 }
 
                 if (oldKeyBoad.IsKeyUp(Keys.I) && newState.IsKeyDown(Keys.I)) {
@@ -269,17 +268,17 @@ namespace Dungeons {
             // The handlers only flip the stored flag. The control's own DisplayState is not set
             // from Game1.Option again after this.
             control.OnClick += IsChristianDoucet_Click;
-            control.DisplayState = Game1.Option.IsChristianDoucet ? Control.CONTROL_DISPLAY_STATE.Clicked : Control.CONTROL_DISPLAY_STATE.None;
+            control.DisplayState = Game1.Option.IsSolvaVia ? Control.CONTROL_DISPLAY_STATE.Clicked : Control.CONTROL_DISPLAY_STATE.Inactive;
             OptionsScreenControls.Add(control);
 
             control = new Control(Texture, ControlsText, "Fermer tout les sons", Color.Orange, Control.TEXT_ORIENTATION.Right, new Rectangle(500, 375, 20, 20), new Rectangle(0, 110, 10, 10), new Rectangle(10, 110, 10, 10), new Rectangle(30, 110, 10, 10), new Rectangle(20, 110, 10, 10));
             control.OnClick += IsMuteAll_Click;
-            control.DisplayState = Game1.Option.IsMuteAll ? Control.CONTROL_DISPLAY_STATE.Clicked : Control.CONTROL_DISPLAY_STATE.None;
+            control.DisplayState = Game1.Option.IsMuteAll ? Control.CONTROL_DISPLAY_STATE.Clicked : Control.CONTROL_DISPLAY_STATE.Inactive;
             OptionsScreenControls.Add(control);
 
             control = new Control(Texture, ControlsText, "Activer mode hardcore", Color.Orange, Control.TEXT_ORIENTATION.Right, new Rectangle(500, 450, 20, 20), new Rectangle(0, 110, 10, 10), new Rectangle(10, 110, 10, 10), new Rectangle(30, 110, 10, 10), new Rectangle(20, 110, 10, 10));
             control.OnClick += IsHardcore_Click;
-            control.DisplayState = Game1.Option.IsHardcore ? Control.CONTROL_DISPLAY_STATE.Clicked : Control.CONTROL_DISPLAY_STATE.None;
+            control.DisplayState = Game1.Option.IsHardcore ? Control.CONTROL_DISPLAY_STATE.Clicked : Control.CONTROL_DISPLAY_STATE.Inactive;
             OptionsScreenControls.Add(control);
         }
         #region Click Events
@@ -288,7 +287,7 @@ namespace Dungeons {
         /// saved until Options is left.
         /// </summary>
         static void IsChristianDoucet_Click(object sender) {
-            Game1.Option.IsChristianDoucet = !Game1.Option.IsChristianDoucet;
+            Game1.Option.IsSolvaVia = !Game1.Option.IsSolvaVia;
         }
         static void IsMuteAll_Click(object sender) {
             Game1.Option.IsMuteAll = !Game1.Option.IsMuteAll;

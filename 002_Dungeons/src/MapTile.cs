@@ -125,7 +125,7 @@ namespace Dungeons
 
         private Rectangle GetTextureRect(Tile.TILE_TYPE type, Tile.TILE_ORIENTATION orientation)
         {
-            if (type == Tile.TILE_TYPE.VOID)
+            if (type == Tile.TILE_TYPE.BORDER)
             {
                 return nothingRectangle;
             }
@@ -153,7 +153,7 @@ namespace Dungeons
                         return doorRectangleWE;
                 }
             }
-            else if (type == Tile.TILE_TYPE.OPENDOOR)
+            else if (type == Tile.TILE_TYPE.OPENEDDOOR)
             {
                 switch (orientation)
                 {
@@ -164,15 +164,15 @@ namespace Dungeons
                         return openDoorRectangleWE;
                 }
             }
-            else if (type == Tile.TILE_TYPE.STAIRUP)
+            else if (type == Tile.TILE_TYPE.STAIRSUP)
             {
                 return stairsUpRectangle;
             }
-            else if (type == Tile.TILE_TYPE.STAIRDOWN)
+            else if (type == Tile.TILE_TYPE.STAIRSDOWN)
             {
                 return stairsDownRectangle;
             }
-            else if (type == Tile.TILE_TYPE.TRAPS)
+            else if (type == Tile.TILE_TYPE.TRAP)
             {
                 return trapRectangle;
             }
@@ -180,7 +180,7 @@ namespace Dungeons
             {
                 return treasureRectangle;
             }
-            else if (type == Tile.TILE_TYPE.OPENTREASURE)
+            else if (type == Tile.TILE_TYPE.OPENEDTREASURE)
             {
                 return openTreasureRectangle;
             }
@@ -188,7 +188,7 @@ namespace Dungeons
             {
                 return switchRectangle;
             }
-            else if (type == Tile.TILE_TYPE.STARTING)
+            else if (type == Tile.TILE_TYPE.START)
             {
                 return startRectangle;
             }

@@ -37,7 +37,7 @@ namespace Dungeons
             Lives = Game1.Option.IsHardcore == true ? 1 : 3;
             // Create a new player object.
             player = new GameObject(position, height, width, texture, textureRectangle, speed,
-                collisionWidthPadding, collisionHeightPadding, true, layerDepth: 0.4f);
+                collisionWidthPadding, collisionHeightPadding, true, 0.25f, false);
 
             LastDirection = new Vector2(1, 0); // Default direction is to the right.
         }

@@ -72,8 +72,8 @@ namespace Dungeons
             // Shots stop on door, treasure, enemy and empty tiles. Every other tile type lets them
             // pass.
             if (Tools.Inlist(DungeonManager.GetCurrentMap.Map[currentMapCoord.First, currentMapCoord.Second].Type,
-                DungeonGenerator.Tile.TILE_TYPE.DOOR, DungeonGenerator.Tile.TILE_TYPE.TREASURED,
-               DungeonGenerator.Tile.TILE_TYPE.ENEMY, DungeonGenerator.Tile.TILE_TYPE.NOTHING))
+                DungeonGenerator.Tile.TILE_TYPE.DOOR, DungeonGenerator.Tile.TILE_TYPE.TREASURE,
+               DungeonGenerator.Tile.TILE_TYPE.CREATURE, DungeonGenerator.Tile.TILE_TYPE.NOTHING))
             {
                 return true;
             }
