@@ -72,6 +72,9 @@ namespace Dungeons
                     isLoading = true;
                     loadDelayCounter = 0;
                     CreateNewFloor(false, true, true);
+                    // As with the stairs, the player arrives on the new floor's start stair and
+                    // must step off it before any stair is taken.
+                    isCanUseStairs = false;
                     // CreateNewFloor already resets the loading timer, so no update or collision
                     // runs on the new floor in this frame.
                     return;
