@@ -375,7 +375,7 @@ namespace DungeonGenerator
                         }
 
                         // Copy the room in the room map
-                        room.CopyToRoomMap(map, x - (roomSize.First - 1), x, y - overRangeWidth, y + underRangeWidth);
+                        room.CopyToRoomMap(map, x - (roomSize.First + 1), x, y - overRangeWidth, y + underRangeWidth);
 
                         // Saving room to the dungeon, in order to add treasure inside later
                         dungeon.Rooms.Add(room);
@@ -703,7 +703,7 @@ namespace DungeonGenerator
                         }
 
                         // Copy the room in the room map
-                        room.CopyToRoomMap(map, x - overRangeHeight, x + underRangeHeight, y - (roomSize.Second - 1), y);
+                        room.CopyToRoomMap(map, x - overRangeHeight, x + underRangeHeight, y - (roomSize.Second + 1), y);
 
                         // Saving room to the dungeon, in order to add treasure inside later
                         dungeon.Rooms.Add(room);
