@@ -265,8 +265,8 @@ namespace Dungeons
                                 Player.player.Position = new Vector2(Player.player.Position.X + (map[i, j].CollisionBox.Width - (Player.CollisionRectangle.X - map[i, j].CollisionBox.X)), Player.player.Position.Y);
                         }
                         
-                        // The player switches a challenge tile from off to on just by touching it.
-                        // Challenge tiles block enemies but not the player.
+                        // The player opens a door just by touching it.
+                        // Doors, closed or open, block enemies but not the player.
                         if (map[i, j].Type == Tile.TILE_TYPE.DOOR) {
                             map[i, j].ChangeType(Tile.TILE_TYPE.OPENEDDOOR);
                         }
@@ -287,7 +287,7 @@ namespace Dungeons
                             isCanUseStairs = false;
                         }
                         
-                        // The type changes to OPENCHEST right away, so each chest scores its 1000
+                        // The type changes to OPENEDTREASURE right away, so each chest scores its 1000
                         // points once even though the player overlaps it for many frames.
                         if (map[i, j].Type == Tile.TILE_TYPE.TREASURE) {
                             map[i, j].ChangeType(Tile.TILE_TYPE.OPENEDTREASURE);

@@ -115,7 +115,7 @@ namespace Dungeons
         }
 
         /// <summary>
-        /// The orientation is kept, so a DOOR changed to OPENDOOR keeps its NS or WE look.
+        /// The orientation is kept, so a DOOR changed to OPENEDDOOR keeps its NS or WE look.
         /// </summary>
         public void ChangeType(Tile.TILE_TYPE newType)
         {
