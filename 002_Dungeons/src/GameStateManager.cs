@@ -395,13 +395,13 @@ namespace Dungeons {
             spriteBatch.DrawString(GeneralText, text, textPosition, Color.Orange);
 
             startOffset -= 50;
-            text = "F1: Reveler le niveau";
+            text = "P: Reveler le niveau";
             textSize = RegularText.MeasureString(text);
             textPosition = new Vector2(100, spriteBatch.GraphicsDevice.Viewport.Height - startOffset);
             spriteBatch.DrawString(RegularText, text, textPosition, Color.Orange);
 
             startOffset -= 50;
-            text = "F2: Aller au prochain niveau (utile si le niveau est bugge)";
+            text = "Q: Aller au prochain niveau (utile si le niveau est bugge)";
             textSize = RegularText.MeasureString(text);
             textPosition = new Vector2(100, spriteBatch.GraphicsDevice.Viewport.Height - startOffset);
             spriteBatch.DrawString(RegularText, text, textPosition, Color.Orange);
