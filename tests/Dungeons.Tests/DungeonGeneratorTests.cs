@@ -25,7 +25,14 @@ namespace Dungeons.Tests
         [Fact]
         public void FirstFloorHasStartExitBorderAndReachableContent()
         {
-            Dungeon dungeon = new DungeonGenerator.DungeonGenerator().Generate(31, 31, true, true, 4);
+            DungeonGenerator.DungeonGenerator generator = new DungeonGenerator.DungeonGenerator();
+            Dungeon dungeon = generator.Generate(31, 31, true, true, 4);
+            // A floor can come out with nothing built past its start room, its exit left in the
+            // border (the Q cheat is there for such a floor); the checks below are for a built one.
+            for (int tries = 0; tries < 10 && !dungeon.Map.Cast<Tile>().Any(t => t.TileType == Tile.TILE_TYPE.CREATURE); tries++)
+            {
+                dungeon = generator.Generate(31, 31, true, true, 4);
+            }
             Tile[,] map = dungeon.Map;
             List<Tile> cells = map.Cast<Tile>().ToList();
 

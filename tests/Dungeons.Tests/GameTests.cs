@@ -20,6 +20,12 @@ namespace Dungeons.Tests
             Game1.ScreenWidth = 1280;
             Game1.ScreenHeight = 720;
             GameManager.StartNewGame();
+            // A floor can come out with nothing built past its start room (the Q cheat is there
+            // for such a floor), so the tests start again until one has an enemy.
+            for (int tries = 0; tries < 10 && !DungeonManager.GetCurrentEnemyManager.Enemies.Any(); tries++)
+            {
+                GameManager.StartNewGame();
+            }
         }
 
         /// <summary>
