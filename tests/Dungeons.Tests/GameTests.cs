@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DungeonGenerator;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Dungeons.Tests
@@ -69,6 +72,8 @@ namespace Dungeons.Tests
         public void ExitStairsLeadDownAndTheStartStairLeadsBackUp()
         {
             StartGame();
+            // Off the stairs, so that they can be taken whatever an earlier test left.
+            PutPlayerOn(new Pair<int, int>(0, 0));
             RunAfterLoading();
             DungeonMap firstFloor = DungeonManager.GetCurrentMap;
             Pair<int, int> exit = DungeonManager.EndingPoint;
@@ -248,6 +253,74 @@ namespace Dungeons.Tests
             shotManager.Update(Elapsed(0.5));
             Assert.True(fire());
             Assert.False(fire());
+        }
+
+        /// <summary>
+        /// Stands in for the keyboard: MonoGame's internal Keyboard.SetKeys sets the keys it
+        /// reports, then one frame of about 1/60 s runs, as Game1 runs it.
+        /// </summary>
+        private static void Frame(params Keys[] held)
+        {
+            typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new List<Keys>(held) });
+            GameStateManager.Update(Elapsed(0.016));
+        }
+
+        private static void Press(Keys key, GameStateManager.GAME_STATE expected)
+        {
+            Frame(key);
+            Frame();
+            Assert.Equal(expected, GameStateManager.GameState);
+        }
+
+        private static void OpenMenu()
+        {
+            StartGame();
+            GameStateManager.GameState = GameStateManager.GAME_STATE.Menu;
+            Frame();
+        }
+
+        [Fact]
+        public void KeysMoveBetweenTheMenuThePauseAndTheirScreens()
+        {
+            OpenMenu();
+            Press(Keys.I, GameStateManager.GAME_STATE.Instruction);
+            Press(Keys.Escape, GameStateManager.GAME_STATE.Menu);
+            Press(Keys.C, GameStateManager.GAME_STATE.Credits);
+            Press(Keys.Escape, GameStateManager.GAME_STATE.Menu);
+            // Space must start a new game, back on floor 0.
+            DungeonManager.CreateNewFloor(false, true, true);
+            Press(Keys.Space, GameStateManager.GAME_STATE.InGame);
+            Assert.Equal(0, DungeonManager.Floor);
+
+            Press(Keys.Escape, GameStateManager.GAME_STATE.Pause);
+            Press(Keys.I, GameStateManager.GAME_STATE.Instruction);
+            Press(Keys.Escape, GameStateManager.GAME_STATE.Pause);
+            Press(Keys.Escape, GameStateManager.GAME_STATE.InGame);
+            Press(Keys.Escape, GameStateManager.GAME_STATE.Pause);
+            Press(Keys.Back, GameStateManager.GAME_STATE.Menu);
+        }
+
+        [Fact]
+        public void CheatsRevealTheFloorAndGoToTheNextOne()
+        {
+            OpenMenu();
+            Press(Keys.Space, GameStateManager.GAME_STATE.InGame);
+            for (int i = 0; i < 80; i++)
+            {
+                Frame();
+            }
+
+            Frame(Keys.P);
+            Assert.DoesNotContain(true, DungeonManager.GetCurrentMap.FOWMap.Cast<bool>());
+
+            Frame();
+            Frame(Keys.Q);
+            Assert.Equal(1, DungeonManager.Floor);
+            for (int i = 0; i < 80; i++)
+            {
+                Frame();
+            }
+            Assert.Equal(1, DungeonManager.Floor);
         }
 
         [Fact]
