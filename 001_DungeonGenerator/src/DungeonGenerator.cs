@@ -40,6 +40,7 @@ namespace DungeonGenerator
             var map = dungeon.Map;
 
             // Init all the list we need
+            possibleDoorway.Clear();
             InitTileNumberList(width * height);
             // This must run after the Dungeon is created, because the interior list is computed
             // from the map's real dimensions.
@@ -208,6 +209,9 @@ namespace DungeonGenerator
             // Copie de la chambre dans la map de chambre
             room.CopyToRoomMap(map, x - 2, x + 2, y - 2, y + 2);
             dungeon.Rooms.Add(room);
+
+            // The exit stair goes on this floor corner if nothing else records a cell after it.
+            lastTileAdded.ChangePair(x + 1, y + 1);
 
             // For the hallways building
             AddPossibleCurrentPoint(listTmp);

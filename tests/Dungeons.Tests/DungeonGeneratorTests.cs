@@ -26,9 +26,13 @@ namespace Dungeons.Tests
         public void FirstFloorHasStartExitBorderAndReachableContent()
         {
             DungeonGenerator.DungeonGenerator generator = new DungeonGenerator.DungeonGenerator();
+            // A larger map first, which stops at 1000 picks with doorways left over: the next
+            // map must not build from them. A hallway's far end, after three cells a row, is a
+            // doorway that can be built from.
+            Assert.Contains(generator.Generate(100, 100, true, true, 4).Hallways, h => h.Tiles[3 * h.Length].TileType == Tile.TILE_TYPE.DOOR);
             Dungeon dungeon = generator.Generate(31, 31, true, true, 4);
-            // A floor can come out with nothing built past its start room, its exit left in the
-            // border (the Q cheat is there for such a floor); the checks below are for a built one.
+            // A floor can come out with nothing built past its start room (the Q cheat is there
+            // for such a floor); the checks below are for a built one.
             for (int tries = 0; tries < 10 && !dungeon.Map.Cast<Tile>().Any(t => t.TileType == Tile.TILE_TYPE.CREATURE); tries++)
             {
                 dungeon = generator.Generate(31, 31, true, true, 4);
