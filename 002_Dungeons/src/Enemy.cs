@@ -80,7 +80,7 @@ namespace Dungeons
 
         private Direction GetNextDirection()
         {
-            int n = rand.Next(0, 5);
+            int n = rand.Next(0, 4);
 
             return (Direction)n;
         }

@@ -99,11 +99,12 @@ namespace Dungeons
             if (File.Exists("Settings.xml"))
             {
                 XmlSerializer serializer = new XmlSerializer(Option.GetType());
-                TextReader read = new StreamReader("Settings.xml");
-                // Replaces Option with a new instance. Anything holding the previous object keeps
-                // the old values.
-                Option = (OptionManager) serializer.Deserialize(read);
-                read.Close();
+                using (TextReader read = new StreamReader("Settings.xml"))
+                {
+                    // Replaces Option with a new instance. Anything holding the previous object keeps
+                    // the old values.
+                    Option = (OptionManager) serializer.Deserialize(read);
+                }
             }
             else
             {
@@ -116,9 +117,10 @@ namespace Dungeons
             XmlSerializer serializer = new XmlSerializer(Option.GetType());
             // The relative path resolves against the working directory, and an existing file is
             // overwritten.
-            TextWriter write = new StreamWriter("Settings.xml");
-            serializer.Serialize(write, Option);
-            write.Close();
+            using (TextWriter write = new StreamWriter("Settings.xml"))
+            {
+                serializer.Serialize(write, Option);
+            }
         }
     }
 }

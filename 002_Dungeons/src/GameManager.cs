@@ -51,6 +51,7 @@ namespace Dungeons
         {
             // on check si le joueur a appuyé sur 'r'
             if (Keyboard.GetState().IsKeyDown(Keys.R) && oldKb.IsKeyUp(Keys.R)) {
+                oldKb = Keyboard.GetState();
                 // Return so nothing else runs against the state that was just reset.
                 StartNewGame();
                 return;
@@ -69,6 +70,7 @@ namespace Dungeons
                 // 'q' ==> change l'etage et met le joueur dans le donjon
                 // 'p' ==> devoile toute la carte
                 if (Keyboard.GetState().IsKeyDown(Keys.Q) && oldKb.IsKeyUp(Keys.Q)) {
+                    oldKb = Keyboard.GetState();
                     isLoading = true;
                     loadDelayCounter = 0;
                     CreateNewFloor(false, true, true);
@@ -83,8 +85,9 @@ namespace Dungeons
                     ChangeAllFogOfWar(true);
                 }
                 // Edge detection for R, Q and P compares against this snapshot, so a held key
-                // fires only once. The snapshot is taken only while the player is alive and not
-                // loading.
+                // fires only once. The snapshot is taken here while the player is alive and not
+                // loading, and when R or Q fires, so that one held through the loading does not
+                // fire again.
                 oldKb = Keyboard.GetState();
                 
                 #region Mise a jour

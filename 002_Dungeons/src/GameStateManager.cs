@@ -77,9 +77,9 @@ namespace Dungeons {
                     // leaving Options with Escape. Toggles made on this screen stay only in memory
                     // until then.
                     XmlSerializer serializer = new XmlSerializer(Game1.Option.GetType());
-                    TextWriter textWriter = new StreamWriter("Settings.xml");
-                    serializer.Serialize(textWriter, Game1.Option);
-                    textWriter.Close();
+                    using (TextWriter textWriter = new StreamWriter("Settings.xml")) {
+                        serializer.Serialize(textWriter, Game1.Option);
+                    }
                 }
             }
             else if(GameState == GAME_STATE.InGame) {

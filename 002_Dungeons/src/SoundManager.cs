@@ -143,12 +143,9 @@ namespace Dungeons
         {
             try
             {
-                // Uses the same condition as Play, so toggling options while music is playing can
-                // leave it running because Stop is skipped.
-                if (Game1.Option.IsMuteAll == false && Game1.Option.IsSolvaVia == true)
-                {
-                    MediaPlayer.Stop();
-                }
+                // Not tied to the options as Play is, so music started before they changed still
+                // stops.
+                MediaPlayer.Stop();
             }
             catch
             {

@@ -5,7 +5,9 @@ using System.Linq;
 using System.Reflection;
 using DungeonGenerator;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace Dungeons.Tests
@@ -298,6 +300,22 @@ namespace Dungeons.Tests
             Press(Keys.Escape, GameStateManager.GAME_STATE.InGame);
             Press(Keys.Escape, GameStateManager.GAME_STATE.Pause);
             Press(Keys.Back, GameStateManager.GAME_STATE.Menu);
+        }
+
+        [Fact]
+        public void MusicPlaysInGameAndStopsWhenTheGameIsLeft()
+        {
+            OpenMenu();
+            Game1.Option.IsSolvaVia = true;
+            SoundManager.Initialize(new ContentManager(new GameServiceContainer(), "Content"));
+            Press(Keys.Space, GameStateManager.GAME_STATE.InGame);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+
+            Press(Keys.Escape, GameStateManager.GAME_STATE.Pause);
+            // Music that was started stops even if the options have changed since.
+            Game1.Option.IsMuteAll = true;
+            Press(Keys.Back, GameStateManager.GAME_STATE.Menu);
+            Assert.Equal(MediaState.Stopped, MediaPlayer.State);
         }
 
         [Fact]
