@@ -158,7 +158,7 @@ namespace Dungeons
         {
             try
             {
-                // Pause and Resume also depend on the same options as Play, so the two should be
+                // Pause and Resume depend on the same options as Play, so the three should be
                 // kept matching.
                 if (Game1.Option.IsMuteAll == false && Game1.Option.IsSolvaVia == true)
                 {
