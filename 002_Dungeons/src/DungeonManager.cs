@@ -38,7 +38,7 @@ namespace Dungeons
         /// <summary>
         /// Source rectangles within the shared texture. Multi-pixel sprites sit on a 10-pixel grid.
         /// </summary>
-        public static Rectangle gridRectanlge = new Rectangle(12, 12, 1, 1);
+        public static Rectangle gridRectangle = new Rectangle(12, 12, 1, 1);
         public static Rectangle nothingRectangle = new Rectangle(0, 1, 1, 1);
         public static Rectangle wallRectangle = new Rectangle(22, 2, 1, 1);
         public static Rectangle tileRectangle = new Rectangle(0, 11, 1, 1);

@@ -30,7 +30,7 @@ namespace Dungeons
         /// <summary>
         /// A 1x1 source pixel that is stretched into grid lines.
         /// </summary>
-        Rectangle gridRectanlge = new Rectangle(12, 12, 1, 1);
+        Rectangle gridRectangle = new Rectangle(12, 12, 1, 1);
 
         public Pair<int, int> StartingPoint { get; set; }
         public Pair<int, int> EndingPoint { get; set; }
@@ -88,11 +88,11 @@ namespace Dungeons
                     // Empty NOTHING tiles get no grid lines.
                     if (isShowGrid && Map[r, c].Type != Tile.TILE_TYPE.NOTHING)
                     {
-                        spriteBatch.Draw(Texture, new Rectangle(r1.Left, r1.Top, width, r1.Height), gridRectanlge, Color.White);
-                        spriteBatch.Draw(Texture, new Rectangle(r1.Right - width, r1.Top, width, r1.Height), gridRectanlge, Color.White);
+                        spriteBatch.Draw(Texture, new Rectangle(r1.Left, r1.Top, width, r1.Height), gridRectangle, Color.White);
+                        spriteBatch.Draw(Texture, new Rectangle(r1.Right - width, r1.Top, width, r1.Height), gridRectangle, Color.White);
 
-                        spriteBatch.Draw(Texture, new Rectangle(r1.Left, r1.Top, r1.Width, width), gridRectanlge, Color.White);
-                        spriteBatch.Draw(Texture, new Rectangle(r1.Left, r1.Bottom - width, r1.Width, width), gridRectanlge, Color.White);
+                        spriteBatch.Draw(Texture, new Rectangle(r1.Left, r1.Top, r1.Width, width), gridRectangle, Color.White);
+                        spriteBatch.Draw(Texture, new Rectangle(r1.Left, r1.Bottom - width, r1.Width, width), gridRectangle, Color.White);
                     }
                 }
             }

@@ -19,7 +19,7 @@ namespace Dungeons {
         public static GAME_STATE GameState = GAME_STATE.Menu;
         public static GAME_STATE PreviousGameState = GAME_STATE.Menu;
         static ContentManager Content;
-        static KeyboardState oldKeyBoad;
+        static KeyboardState oldKeyboard;
         static MouseState oldMouseState;
         static Texture2D Texture;
         static SpriteFont GeneralText;
@@ -47,21 +47,21 @@ namespace Dungeons {
                 // Each test fires only on the frame the key goes from up to down. These are
                 // separate ifs, not an else chain, so two keys pressed in the same frame both act
                 // and the later check decides GameState.
-                if(oldKeyBoad.IsKeyUp(Keys.O) && newState.IsKeyDown(Keys.O)) {
+                if(oldKeyboard.IsKeyUp(Keys.O) && newState.IsKeyDown(Keys.O)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Options;
                 }
-                if (oldKeyBoad.IsKeyUp(Keys.Space) && newState.IsKeyDown(Keys.Space)) {
+                if (oldKeyboard.IsKeyUp(Keys.Space) && newState.IsKeyDown(Keys.Space)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.InGame;
 
                     GameManager.StartNewGame();
                 }
-                if (oldKeyBoad.IsKeyUp(Keys.I) && newState.IsKeyDown(Keys.I)) {
+                if (oldKeyboard.IsKeyUp(Keys.I) && newState.IsKeyDown(Keys.I)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Instruction;
                 }
-                if (oldKeyBoad.IsKeyUp(Keys.C) && newState.IsKeyDown(Keys.C)) {
+                if (oldKeyboard.IsKeyUp(Keys.C) && newState.IsKeyDown(Keys.C)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Credits;
                 }
@@ -69,7 +69,7 @@ namespace Dungeons {
             else if(GameState == GAME_STATE.Options) {
                 UpdateOptionsControls(gameTime);
 
-                if (oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
+                if (oldKeyboard.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Menu;
 
@@ -83,7 +83,7 @@ namespace Dungeons {
                 }
             }
             else if(GameState == GAME_STATE.InGame) {
-                if(oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
+                if(oldKeyboard.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Pause;
                     SoundManager.PauseJalranoMusic();
@@ -93,26 +93,26 @@ namespace Dungeons {
                 }
             }
             else if (GameState == GAME_STATE.Pause) {
-                if (oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
+                if (oldKeyboard.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.InGame;
                     SoundManager.ResumeJalranoMusic();
                 }
                 // Escape and Back are checked in order in the same frame. If both are pressed,
                 // GameState ends as Menu and the music is stopped after it was resumed.
-                if(oldKeyBoad.IsKeyUp(Keys.Back) && newState.IsKeyDown(Keys.Back)) {
+                if(oldKeyboard.IsKeyUp(Keys.Back) && newState.IsKeyDown(Keys.Back)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Menu;
                     SoundManager.StopJalranoMusic();
                 }
 
-                if (oldKeyBoad.IsKeyUp(Keys.I) && newState.IsKeyDown(Keys.I)) {
+                if (oldKeyboard.IsKeyUp(Keys.I) && newState.IsKeyDown(Keys.I)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Instruction;
                 }
             }
             else if (GameState == GAME_STATE.Instruction) {
-                if (oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
+                if (oldKeyboard.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     // PreviousGameState is the only record of where Instructions was opened from,
                     // so it is the return target. For any other previous state, Escape does
                     // nothing here. It is set to Instruction, not to the state being left.
@@ -127,7 +127,7 @@ namespace Dungeons {
                 }
             }
             else if (GameState == GAME_STATE.Credits) {
-                if (oldKeyBoad.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
+                if (oldKeyboard.IsKeyUp(Keys.Escape) && newState.IsKeyDown(Keys.Escape)) {
                     PreviousGameState = GameState;
                     GameState = GAME_STATE.Menu;
                 }
@@ -138,7 +138,7 @@ namespace Dungeons {
             // has run. The "was up, now down" tests therefore fire once per press, not on every
             // frame the key is held. Only one state branch runs per frame, so the Escape that
             // opens Pause cannot also close it in the same frame.
-            oldKeyBoad = newState;
+            oldKeyboard = newState;
             oldMouseState = newMouseState;
         }
 
@@ -418,7 +418,7 @@ namespace Dungeons {
         }
         #endregion
 
-        #region CREDTITS
+        #region CREDITS
         public static void DrawCreditsState(SpriteBatch spriteBatch) {
             spriteBatch.GraphicsDevice.Clear(Color.DimGray);
 

@@ -13,7 +13,7 @@ namespace Dungeons
     {
         public static GameObject player;
 
-        static KeyboardState oldKeyBoad;          // Last keyboad state.
+        static KeyboardState oldKeyboard;          // Last keyboard state.
         static float movementDelay = 0.07f;     // Delay between char movement in seconds.
         static float movementDelayCounter = 0f;
 
@@ -45,7 +45,7 @@ namespace Dungeons
         // Update player velocity & position. Also updates the shotmanager on key input.
         public static void Update(GameTime gameTime)
         {
-            KeyboardState keyboad = Keyboard.GetState();
+            KeyboardState keyboard = Keyboard.GetState();
             // Saved before any movement so RevertPosition can undo this frame's step when the new
             // location is not allowed.
             player.PreviousPosition = player.Position;
@@ -56,30 +56,30 @@ namespace Dungeons
             Vector2 directionMoving = Vector2.Zero;
             /*
                Key input commands;
-               This works by having keyboad state.IsKeyDown, and storing the direction in directionMoving; because this is the movement the player
+               This works by having keyboard state.IsKeyDown, and storing the direction in directionMoving; because this is the movement the player
                wants to make. After the input commands have been handled; it will store moving (which is a vector added by direction moving);
                if movingis not a Vector2.Zero then the moving speed can be added onto it, velocity be updated based on moving times the speed
                and position is updated according to calculatemovement based on velocity times elapsed; this makes it independent of framerate.
             */
-            if (keyboad.IsKeyDown(Keys.Right))
+            if (keyboard.IsKeyDown(Keys.Right))
             {
                 directionMoving.X += 1.0f;
             }
-            if (keyboad.IsKeyDown(Keys.Down))
+            if (keyboard.IsKeyDown(Keys.Down))
             {
                 directionMoving.Y += 1.0f;
             }
-            if (keyboad.IsKeyDown(Keys.Left))
+            if (keyboard.IsKeyDown(Keys.Left))
             {
                 directionMoving.X -= 1.0f;
             }
-            if (keyboad.IsKeyDown(Keys.Up))
+            if (keyboard.IsKeyDown(Keys.Up))
             {
                 directionMoving.Y -= 1.0f;
             }
 
             // When no input direction is being pressed; reset the movementdelaycalculator.
-            if (oldKeyBoad.IsKeyUp(Keys.Right) && oldKeyBoad.IsKeyUp(Keys.Down) && oldKeyBoad.IsKeyUp(Keys.Left) && oldKeyBoad.IsKeyUp(Keys.Up))
+            if (oldKeyboard.IsKeyUp(Keys.Right) && oldKeyboard.IsKeyUp(Keys.Down) && oldKeyboard.IsKeyUp(Keys.Left) && oldKeyboard.IsKeyUp(Keys.Up))
             {
                 movementDelayCounter = 0;
             }
@@ -112,7 +112,7 @@ namespace Dungeons
                 LastDirection = new Vector2(1, 0);
             }
             
-            if (keyboad.IsKeyDown(Keys.Z))
+            if (keyboard.IsKeyDown(Keys.Z))
             {
                 // The second argument reduces to LastDirection, which ShotManager uses as the shot
                 // direction and to compute its angle.
@@ -123,7 +123,7 @@ namespace Dungeons
                 }
             }
             // Stored so the next frame can check whether all arrow keys were up.
-            oldKeyBoad = keyboad;
+            oldKeyboard = keyboard;
             player.Update(gameTime);
             // Counters advance after input is handled, so a reset in this frame still yields at
             // most one frame of elapsed time.
