@@ -91,7 +91,7 @@ namespace DungeonGenerator
             currentPoint = new Pair<int, int>(dungeon.StartingPoint);
             BuildFirstRoom();
 
-            int nbOfRoomToGenerate = 0;
+            int nbOfRoomGenerated = 0;
             int count;
             // The loop ends when no doorway candidates remain, or after 1000 picks. Every pick
             // consumes one candidate whether or not anything is built, so the loop cannot spin on
@@ -135,7 +135,7 @@ namespace DungeonGenerator
                     {
                         // This counts successful rooms and hallways. The value is not used later
                         // in this method.
-                        nbOfRoomToGenerate++;
+                        nbOfRoomGenerated++;
                     }
                 }
             }
@@ -1025,10 +1025,10 @@ namespace DungeonGenerator
             while (currentElementNumber < nbElements && listRooms.Count() > 0 && listHallways.Count() > 0)
             {
                 // About 75% of iterations place into a room, and the rest into a hallway.
-                bool isHallway = (rand.NextDouble() < 0.75) ? true : false;
-                bool wasProceed = false;
+                bool isRoom = (rand.NextDouble() < 0.75) ? true : false;
+                bool wasPlaced = false;
 
-                if (isHallway)
+                if (isRoom)
                 {
                     var room = listRooms.ElementAt(rand.Next(0, listRooms.Count()));
                     // Only plain floor is eligible, so cells already holding treasure, creatures
@@ -1037,7 +1037,7 @@ namespace DungeonGenerator
                     int roomWidth = room.RoomMap.GetLength(0);
                     int roomHeight = room.RoomMap.GetLength(1);
 
-                    while (!wasProceed && tilesInRoom.Count() > 0)
+                    while (!wasPlaced && tilesInRoom.Count() > 0)
                     {
                         var randomIndex = rand.Next(0, tilesInRoom.Count);
                         Tile tileTmp = tilesInRoom.ElementAt(randomIndex);
@@ -1053,7 +1053,7 @@ namespace DungeonGenerator
                             && !(x + 1 < roomWidth && Tools.Inlist(room.RoomMap[x + 1, y].TileType, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR))
                             && !(x - 1 >= 0 && Tools.Inlist(room.RoomMap[x - 1, y].TileType, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR)))
                         {
-                            wasProceed = true;
+                            wasPlaced = true;
                             tileTmp.TileType = elementTypeToAdd;
                             currentElementNumber++;
                         }
@@ -1092,7 +1092,7 @@ namespace DungeonGenerator
                             && !(x + 1 < dungeonWidth && Tools.Inlist(dungeon.Map[x + 1, y].TileType, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR))
                             && !(x - 1 >= 0 && Tools.Inlist(dungeon.Map[x - 1, y].TileType, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR)))
                         {
-                            wasProceed = true;
+                            wasPlaced = true;
                             hallway.LastTile.TileType = elementTypeToAdd;
                             currentElementNumber++;
                         }
@@ -1101,7 +1101,7 @@ namespace DungeonGenerator
                     {
                         var tilesInHallway = hallway.Tiles.Where(k => k.TileType == Tile.TILE_TYPE.TILE).ToList();
 
-                        while (!wasProceed && tilesInHallway.Count() > 0)
+                        while (!wasPlaced && tilesInHallway.Count() > 0)
                         {
                             var randomIndex = rand.Next(0, tilesInHallway.Count);
                             Tile tileTmp = tilesInHallway.ElementAt(randomIndex);
@@ -1114,7 +1114,7 @@ namespace DungeonGenerator
                                 && !(x + 1 < dungeonWidth && Tools.Inlist(dungeon.Map[x + 1, y].TileType, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR))
                                 && !(x - 1 >= 0 && Tools.Inlist(dungeon.Map[x - 1, y].TileType, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR)))
                             {
-                                wasProceed = true;
+                                wasPlaced = true;
                                 tileTmp.TileType = elementTypeToAdd;
                                 currentElementNumber++;
                             }
@@ -1202,21 +1202,21 @@ namespace DungeonGenerator
                     break;
                 }
 
-                int tmpIndex = nextTileDirectionsList[rand.Next(0, (nextTileDirectionsList.Count))];
-                nextTileDirectionsList.Remove(tmpIndex);
-                if (tmpIndex == 0 && fromTile.First - 1 > 0)
+                int tmpDirection = nextTileDirectionsList[rand.Next(0, (nextTileDirectionsList.Count))];
+                nextTileDirectionsList.Remove(tmpDirection);
+                if (tmpDirection == 0 && fromTile.First - 1 > 0)
                 {
                     return new Pair<int, int>(fromTile.First - 1, fromTile.Second);
                 }
-                else if (tmpIndex == 1 && fromTile.Second + 1 < dungeon.Width - 1)
+                else if (tmpDirection == 1 && fromTile.Second + 1 < dungeon.Width - 1)
                 {
                     return new Pair<int, int>(fromTile.First, fromTile.Second + 1);
                 }
-                else if (tmpIndex == 2 && fromTile.First + 1 < dungeon.Height - 1)
+                else if (tmpDirection == 2 && fromTile.First + 1 < dungeon.Height - 1)
                 {
                     return new Pair<int, int>(fromTile.First + 1, fromTile.Second);
                 }
-                else if (tmpIndex == 3 && fromTile.Second - 1 > 0)
+                else if (tmpDirection == 3 && fromTile.Second - 1 > 0)
                 {
                     return new Pair<int, int>(fromTile.First, fromTile.Second - 1);
                 }
@@ -1250,9 +1250,9 @@ namespace DungeonGenerator
             Pair<int, int> next = null;
             if (possibleDoorway.Count > 0)
             {
-                int differentDirection = rand.Next(0, possibleDoorway.Count);
-                next = possibleDoorway[differentDirection];
-                possibleDoorway.RemoveAt(differentDirection);
+                int randomIndex = rand.Next(0, possibleDoorway.Count);
+                next = possibleDoorway[randomIndex];
+                possibleDoorway.RemoveAt(randomIndex);
             }
             return next;
         }

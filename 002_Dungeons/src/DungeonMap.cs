@@ -143,7 +143,7 @@ namespace Dungeons
                     }
 
                     // Row-major running index, equal to r * dungeon.Height + c.
-                    Map[r, c].I = i;
+                    Map[r, c].Index = i;
 
                     i += 1;
                 }

@@ -153,22 +153,22 @@ namespace Dungeons
             Player.Draw(spriteBatch);
 
             // dessine les pv du joueur
-            var horsZ = 800;
+            var heartX = 800;
             // Whole hearts come from the integer part of Lives. They start at x 800, each 30 px
             // wide with a 3 px step of 33.
             for (var i = 0; i < Math.Floor(Player.Lives); ++i) {
                 spriteBatch.Draw(Texture,
-                    new Rectangle(horsZ, 150, 30, 27),
+                    new Rectangle(heartX, 150, 30, 27),
                     new Rectangle(0, 101, 10, 9),
                     Color.White);
-                horsZ += 33;
+                heartX += 33;
             }
             // For 2.5 lives the remainder is 0.5, so a half heart follows two whole ones. A float
             // modulo by zero gives NaN, so NaN is excluded, and 0.5 is tested on its own so it
             // still shows a half heart.
             if (!(Player.Lives % Player.Lives.ToInt()).Inlist(0, float.NaN) || Player.Lives == 0.5f) {
                 spriteBatch.Draw(Texture,
-                    new Rectangle(horsZ, 150, 30, 27),
+                    new Rectangle(heartX, 150, 30, 27),
                     new Rectangle(10, 101, 10, 9),
                     Color.White);
             }
@@ -317,28 +317,28 @@ namespace Dungeons
                         if (map[i, j].CollisionBox.Intersects(enemy.CollisionRectangle) && map[i, j].Type.Inlist(Tile.TILE_TYPE.WALL, Tile.TILE_TYPE.NOTHING, Tile.TILE_TYPE.BORDER, Tile.TILE_TYPE.DOOR, Tile.TILE_TYPE.OPENEDDOOR)) {
                             var currentCoord = enemy.GetCurrentMapCoord();
                             
-                            var totalCheck = false;
+                            var wasPushed = false;
                             
                             // The else-if chain applies at most one push per tile. The moving
                             // direction changes only when a push happened.
                             if (currentCoord.First - 1 == i && currentCoord.Second == j) {
                                 enemy.Position = new Vector2(enemy.Position.X, enemy.Position.Y + (map[i, j].CollisionBox.Height - (enemy.CollisionRectangle.Y - map[i, j].CollisionBox.Y)));
-                                totalCheck = true;
+                                wasPushed = true;
                             } else
                             if (currentCoord.First == i && currentCoord.Second + 1 == j) {
                                 enemy.Position = new Vector2(enemy.Position.X - (enemy.CollisionRectangle.Width - (map[i, j].CollisionBox.X - enemy.CollisionRectangle.X)), enemy.Position.Y);
-                                totalCheck = true;
+                                wasPushed = true;
                             } else
                             if (currentCoord.First + 1 == i && currentCoord.Second == j) {
                                 enemy.Position = new Vector2(enemy.Position.X, enemy.Position.Y - (enemy.CollisionRectangle.Height - (map[i, j].CollisionBox.Y - enemy.CollisionRectangle.Y)));
-                                totalCheck = true;
+                                wasPushed = true;
                             } else
                             if (currentCoord.First == i && currentCoord.Second - 1 == j) {
                                 enemy.Position = new Vector2(enemy.Position.X + (map[i, j].CollisionBox.Width - (enemy.CollisionRectangle.X - map[i, j].CollisionBox.X)), enemy.Position.Y);
-                                totalCheck = true;
+                                wasPushed = true;
                             }
 
-                            if (totalCheck) {
+                            if (wasPushed) {
                                 enemy.ChangeMovingDirection();
                             }
                         }
@@ -418,12 +418,12 @@ namespace Dungeons
             DungeonManager.CreateNewFloor(isFirst, isDungeonGoingDown, isPlayerGoingDown);
             
             // obtient la position de spawn du joueur et met le joueur la
-            var p1 = isPlayerGoingDown ? DungeonManager.StartingPoint : DungeonManager.EndingPoint;
+            var spawnPoint = isPlayerGoingDown ? DungeonManager.StartingPoint : DungeonManager.EndingPoint;
             // Tile coordinates become pixels at 23 px per tile plus the border offset. For example
             // Second = 3 gives X = 69 + topBorderHeight.
             Player.player.Position = new Vector2(
-                p1.Second * 23 + DungeonManager.topBorderHeight,
-                p1.First * 23 + DungeonManager.sideBorderWidth);
+                spawnPoint.Second * 23 + DungeonManager.topBorderHeight,
+                spawnPoint.First * 23 + DungeonManager.sideBorderWidth);
             // PreviousPosition is set to the spawn point so a later revert cannot move the player
             // back to where they stood on the previous floor.
             Player.player.PreviousPosition = Player.player.Position;

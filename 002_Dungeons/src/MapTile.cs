@@ -60,7 +60,7 @@ namespace Dungeons
         /// <summary>
         /// Running index assigned by DungeonMap.
         /// </summary>
-        public int I { get; set; }
+        public int Index { get; set; }
 
         public Rectangle DestinationRectangle
         {
