@@ -99,7 +99,7 @@ namespace DungeonGenerator
             for (count = 0; possibleDoorway.Count > 0 && count < 1000; count++)
             {
                 // Roughly 60% of picks try a room first and 40% try a hallway.
-                bool isRoom = (rand.NextDouble() < 0.6) ? true : false;
+                bool isRoom = rand.NextDouble() < 0.6;
                 bool wasRoomCreated = false;
                 int nbTries = 0;
 
@@ -1025,7 +1025,7 @@ namespace DungeonGenerator
             while (currentElementNumber < nbElements && listRooms.Count() > 0 && listHallways.Count() > 0)
             {
                 // About 75% of iterations place into a room, and the rest into a hallway.
-                bool isRoom = (rand.NextDouble() < 0.75) ? true : false;
+                bool isRoom = rand.NextDouble() < 0.75;
                 bool wasPlaced = false;
 
                 if (isRoom)

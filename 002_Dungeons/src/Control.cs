@@ -104,7 +104,6 @@ namespace Dungeons
         public void Update(GameTime gameTime)
         {
             MouseState mouse = Mouse.GetState();
-            Vector2 location = new Vector2(mouse.X, mouse.Y);
 
             // Zero-size rectangle at the cursor, so Intersects works as a point-in-button test.
             Rectangle mouseRectangle = new Rectangle(mouse.X, mouse.Y, 0, 0);

@@ -110,9 +110,6 @@ namespace Dungeons
                 // FOW
                 UncoverFogOfWar();
                 
-                // obtient la position du joueur sur la map du donjon
-                var currentCoord = GetPlayerMapCoord();
-                
                 // verifie a chaque frame si le joueur peut utiliser des escaliers
                 // en s'eloignant des escaliers suffisament (pas a la meme frame)
                 if (!isCanUseStairs) {
@@ -348,8 +345,6 @@ namespace Dungeons
         
         public static void CheckCollisionEnemiesEnemies()
         {
-            var map = DungeonManager.GetCurrentMap.Map;
-            
             // pour chaque ennemi
             foreach (var enemy1 in DungeonManager.GetCurrentEnemyManager.Enemies) {
                 // pour chaque ennemi
@@ -368,8 +363,6 @@ namespace Dungeons
 
         public static void CheckPlayerShotsCollision()
         {
-            var map = DungeonManager.GetCurrentMap.Map;
-            
             // pour chaque projectiles du joueur
             foreach (var shot in Player.player.ShotManager.Shots) {
                 // pour chaque sens de l'index de chaque ennemi (reverse)
@@ -392,8 +385,6 @@ namespace Dungeons
         
         public static void CheckEnemiesShotsCollision()
         {
-            var map = DungeonManager.GetCurrentMap.Map;
-
             // pour chaque ennemi ET qui est actif)
             foreach (var enemy in DungeonManager.GetCurrentEnemyManager.Enemies.Where(k => k.IsActive)) {
                 // pour chaque projectiles de l'ennemi

@@ -140,10 +140,7 @@ namespace Dungeons
         // Updates the player's position.
         static Vector2 CalculateMovement(float elapsed)
         {
-            Vector2 velo = player.Velocity * elapsed;
-            Vector2 calcV = player.Position + velo;
-
-            return calcV;
+            return player.Position + player.Velocity * elapsed;
         }
 
         // method that reverts player back to previous location is the player is not allowed to enter that new location.
