@@ -35,7 +35,7 @@ namespace Dungeons
         {
             // A tile coordinate becomes a pixel position at 23 pixels per tile plus the border
             // offset. For example, tile (2,3) with borders 10 and 20 gives (56, 89).
-            Enemies.Add(new Enemy(new Vector2((position.First * 23) + DungeonManager.sideBorderWidth, (position.Second * 23) + DungeonManager.topBorderHeight), 20, 20,
+            Enemies.Add(new Enemy(new Vector2((position.First * DungeonMap.MAP_TILE_WIDTH) + DungeonManager.sideBorderWidth, (position.Second * DungeonMap.MAP_TILE_HEIGHT) + DungeonManager.topBorderHeight), 20, 20,
                                   Texture, new Rectangle(0, 9 * 10, 10, 10), 100, 4, 2, true, 3, true));
         }
 

@@ -43,7 +43,7 @@ namespace Dungeons
             // map de taille 5x5
             DungeonManager.Initialize(Texture, SmallTextFont, 5, 5);
             // joueur de 18 de largeur et de hauteur
-            Player.Initialize(new Vector2(DungeonManager.StartingPoint.First * 23 + DungeonManager.sideBorderWidth, DungeonManager.StartingPoint.Second * 23 + DungeonManager.topBorderHeight), 18, 18, Texture, new Rectangle(12, 71, 9, 9), 100.0f, 2, 2);
+            Player.Initialize(new Vector2(DungeonManager.StartingPoint.First * DungeonMap.MAP_TILE_WIDTH + DungeonManager.sideBorderWidth, DungeonManager.StartingPoint.Second * DungeonMap.MAP_TILE_HEIGHT + DungeonManager.topBorderHeight), 18, 18, Texture, new Rectangle(12, 71, 9, 9), 100.0f, 2, 2);
             SoundManager.PlayJalranoMusic();
         }
 
@@ -205,8 +205,8 @@ namespace Dungeons
             if (!isLoading && !Player.IsAlive) {
                 // The overlay covers the map area at twice the 23 px tile size, e.g. a 20-wide map
                 // gives 920 px.
-                var xMax = DungeonManager.GetCurrentMap.Dungeon.Width * 23 * 2;
-                var yMax = DungeonManager.GetCurrentMap.Dungeon.Height * 23 * 2;
+                var xMax = DungeonManager.GetCurrentMap.Dungeon.Width * DungeonMap.MAP_TILE_WIDTH * 2;
+                var yMax = DungeonManager.GetCurrentMap.Dungeon.Height * DungeonMap.MAP_TILE_HEIGHT * 2;
                 spriteBatch.Draw(Texture, new Rectangle(0, 0, xMax, yMax), new Rectangle(111, 11, 1, 1), Color.White);
                 if (Game1.Option.IsSolvaVia) spriteBatch.Draw(NicCageWickerman, new Rectangle(40, 200, NicCageWickerman.Width, NicCageWickerman.Height), Color.White);
                 
@@ -413,8 +413,8 @@ namespace Dungeons
             // Tile coordinates become pixels at 23 px per tile plus the border offset. For example
             // Second = 3 gives X = 69 + topBorderHeight.
             Player.player.Position = new Vector2(
-                spawnPoint.Second * 23 + DungeonManager.topBorderHeight,
-                spawnPoint.First * 23 + DungeonManager.sideBorderWidth);
+                spawnPoint.Second * DungeonMap.MAP_TILE_WIDTH + DungeonManager.topBorderHeight,
+                spawnPoint.First * DungeonMap.MAP_TILE_HEIGHT + DungeonManager.sideBorderWidth);
             // PreviousPosition is set to the spawn point so a later revert cannot move the player
             // back to where they stood on the previous floor.
             Player.player.PreviousPosition = Player.player.Position;
